@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using SyviRen.Usb;
 using System.Globalization;
-using SyviRen.Usb.ArcazeCommand;
+using static SyviRen.Usb.ArcazeCommand;
 
 namespace ArcazeCon
 {
