@@ -48,6 +48,8 @@ namespace SyviRen.Usb
         private const byte printMacros = 0x25;
         private const byte printInReports = 0x26;
         private const byte printAdc = 0x27;
+        private const byte invalidateFirmware = 0x30;
+        private const byte invalidateFirmwareOld = 0x31;
 
         private UsbHid hid;
 
@@ -237,6 +239,15 @@ namespace SyviRen.Usb
         public void CmdPrintADC()
         {
             send(printAdc);
+        }
+
+        /// <summary>
+        /// Makes the firmware invalid, so that the board restarts in its bootloader. Firmware
+        /// below V4.00 knows only the old form of the command.
+        /// </summary>
+        public void CmdInvalidateFirmware(bool useOldCommand)
+        {
+            send(useOldCommand ? invalidateFirmwareOld : invalidateFirmware);
         }
 
         private byte[] send(byte command, params int[] parameters)

@@ -175,6 +175,7 @@ namespace SyviRen
             // 
             // backgroundWorker
             // 
+            this.backgroundWorker.WorkerReportsProgress = true;
             this.backgroundWorker.DoWork += new DoWorkEventHandler(this.DoWork);
             this.backgroundWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(this.UpdateCompleted);
             this.backgroundWorker.ProgressChanged += new ProgressChangedEventHandler(this.ProgressChanged);

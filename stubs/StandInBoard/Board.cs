@@ -29,6 +29,7 @@ namespace StandInBoard
         public readonly byte[][] Flash = new byte[SectorCount][];
         public int Config;
         public bool MacrosRunning;
+        public bool Bootloader;
 
         private readonly string root;
         private readonly int number;
@@ -67,6 +68,8 @@ namespace StandInBoard
         {
             string device = Path.Combine(root, "sys/bus/usb/devices/1-" + number);
             string hidraw = "hidraw" + number;
+            if (Directory.Exists(device))
+                Directory.Delete(device, true);
             Directory.CreateDirectory(Path.Combine(device, "1-" + number + ":1.0", "0003:1690:" + productId.ToString("X4") + "." + number.ToString("X4"), "hidraw", hidraw));
             File.WriteAllText(Path.Combine(device, "idVendor"), "1690\n");
             File.WriteAllText(Path.Combine(device, "idProduct"), productId.ToString("x4") + "\n");
@@ -146,6 +149,8 @@ namespace StandInBoard
         /// </summary>
         public byte[] Handle(byte[] data)
         {
+            if (Bootloader)
+                return handleBootloader(data);
             byte[] answer = new byte[64];
             answer[0] = data[0];
             int p = data[1] & 1;
@@ -248,9 +253,59 @@ namespace StandInBoard
                 case 0x27:
                     print("ADC: " + string.Join(" ", readInputs().Skip(2)));
                     break;
+                case 0x30:
+                case 0x31:
+                    // Firmware below V4.00 knows only the old form, 0x31.
+                    if (data[0] == 0x30 && Version < 0x400)
+                        goto default;
+                    print("firmware invalidated, restarting as bootloader");
+                    Bootloader = true;
+                    Publish(0xFE12);
+                    break;
                 default:
                     answer[0] = 0xFF;
                     print("unknown command " + data[0].ToString("X2"));
+                    break;
+            }
+            return answer;
+        }
+
+        /// <summary>
+        /// The bootloader: sector data goes into RAM, then into a flash sector; byte 1 of the
+        /// answer is the result code, 0 for success.
+        /// </summary>
+        private byte[] handleBootloader(byte[] data)
+        {
+            byte[] answer = new byte[64];
+            answer[0] = data[0];
+            int offset = data[1] << 8 | data[2];
+            switch (data[0])
+            {
+                case 0x40:
+                    if (data[3] > chunkSize || offset + data[3] > SectorSize)
+                        answer[1] = 9; // OutOfSector
+                    else
+                        Array.Copy(data, 4, Ram, offset, data[3]);
+                    break;
+                case 0x41:
+                    if (data[1] >= SectorCount)
+                    {
+                        answer[1] = 4; // SectorRangeError
+                        print("bootloader: no flash sector " + data[1]);
+                        break;
+                    }
+                    Array.Copy(Ram, Flash[data[1]], SectorSize);
+                    Array.Clear(Ram, 0, SectorSize);
+                    print("bootloader: flash sector " + data[1] + " programmed");
+                    break;
+                case 0x42:
+                    print("bootloader: starting the firmware");
+                    Bootloader = false;
+                    Publish(0xFE11);
+                    break;
+                default:
+                    answer[0] = 0xFF;
+                    print("bootloader: unknown command " + data[0].ToString("X2"));
                     break;
             }
             return answer;
