@@ -16,7 +16,7 @@ namespace StandInBoard
         public const int SectorSize = 4096;
         public const int SectorCount = 16;
         /// <summary>
-        /// The flash sector that holds the configuration: two bytes of size, then the bytes.
+        /// The flash sector that holds the configuration: its bytes up to the first zero byte.
         /// </summary>
         public const int ConfigSector = 15;
         const int chunkSize = 60;
@@ -141,7 +141,8 @@ namespace StandInBoard
 
         private int configSize()
         {
-            return Flash[ConfigSector][0] << 8 | Flash[ConfigSector][1];
+            int size = Array.IndexOf(Flash[ConfigSector], (byte)0);
+            return size < 0 ? SectorSize : size;
         }
 
         /// <summary>
@@ -231,11 +232,10 @@ namespace StandInBoard
                     answer[2] = (byte)configSize();
                     break;
                 case 0x21:
-                    Array.Copy(Flash[ConfigSector], Math.Min(2 + addr, SectorSize), answer, 1, Math.Max(Math.Min(chunkSize, SectorSize - 2 - addr), 0));
+                    Array.Copy(Flash[ConfigSector], Math.Min(addr, SectorSize), answer, 1, Math.Max(Math.Min(chunkSize, SectorSize - addr), 0));
                     break;
                 case 0x22:
                     Flash[ConfigSector][0] = 0;
-                    Flash[ConfigSector][1] = 0;
                     print("configuration invalidated");
                     break;
                 case 0x23:
