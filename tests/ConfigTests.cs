@@ -18,11 +18,22 @@ namespace Tests
             UsbHid.Root = "/nonexistent";
             form = new MainForm();
             form.Show();
+            Application.Idle += cancelEditors;
         }
 
         public void Dispose()
         {
+            Application.Idle -= cancelEditors;
             form.Dispose();
+        }
+
+        /// <summary>
+        /// New macros open the macro editor; these tests leave each one with Cancel.
+        /// </summary>
+        private void cancelEditors(object sender, System.EventArgs e)
+        {
+            foreach (MacroEditor editor in Application.OpenForms.OfType<MacroEditor>().Where(f => f.Visible).ToArray())
+                Gui.Press(editor, "buttonCancel");
         }
 
         private InterfaceControl selectedInterface()

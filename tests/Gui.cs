@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
@@ -27,11 +28,12 @@ namespace Tests
         }
 
         /// <summary>
-        /// The tool strip or menu item of that name, searched through all drop-downs.
+        /// The tool strip, menu or context menu item of that name, searched through all drop-downs.
         /// </summary>
         public static ToolStripItem Item(Control parent, string name)
         {
-            return All<ToolStrip>(parent).SelectMany(strip => items(strip.Items)).FirstOrDefault(item => item.Name == name);
+            IEnumerable<ToolStrip> strips = All<ToolStrip>(parent).Concat(All<Control>(parent).Select(c => c.ContextMenuStrip).Where(m => m != null));
+            return strips.SelectMany(strip => items(strip.Items)).FirstOrDefault(item => item.Name == name);
         }
 
         private static IEnumerable<ToolStripItem> items(ToolStripItemCollection collection)
@@ -48,6 +50,34 @@ namespace Tests
         public static void Click(Control parent, string name)
         {
             Item(parent, name).PerformClick();
+        }
+
+        /// <summary>
+        /// Runs action on the next dialog of type T that is shown, while it is shown modally.
+        /// </summary>
+        public static void Answer<T>(Action<T> action) where T : Form
+        {
+            EventHandler idle = null;
+            idle = (sender, e) =>
+            {
+                T dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                if (dialog != null)
+                {
+                    Application.Idle -= idle;
+                    action(dialog);
+                }
+            };
+            Application.Idle += idle;
+        }
+
+        public static void Press(Form dialog, string button)
+        {
+            ((Button)dialog.Controls.Find(button, true).Single()).PerformClick();
+        }
+
+        public static void Choose(Form dialog, string comboBox, string item)
+        {
+            ((ComboBox)dialog.Controls.Find(comboBox, true).Single()).SelectedItem = item;
         }
 
         public static string[] Rows(ListView listView)

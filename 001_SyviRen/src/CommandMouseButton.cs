@@ -8,7 +8,7 @@ namespace SyviRen
     /// One recorded mouse step, either a button press or an axis move. Nothing serializes to an
     /// empty Step.
     /// </summary>
-    public class CommandMouseButton
+    public class CommandMouseButton : Step
     {
         public enum Commands
         {
@@ -43,10 +43,7 @@ namespace SyviRen
             get { return command; }
         }
 
-        XmlKeyWords xmlKeyWords = new XmlKeyWords();
-
-
-        public string ToString() 
+        public override string ToString() 
         {
             switch (command) 
             { 
@@ -67,7 +64,7 @@ namespace SyviRen
         /// Appends one Step element under the navigator. A null navigator writes nothing. The
         /// writer must be closed before the new nodes appear in the document.
         /// </summary>
-        public void WriteXml(XPathNavigator navigator)
+        public override void WriteXml(XPathNavigator navigator)
         {
             if (navigator != null)
             {
@@ -109,7 +106,7 @@ namespace SyviRen
         /// A missing or unknown Command leaves all fields unchanged. A recognised command whose
         /// Data child is missing throws NullReferenceException.
         /// </summary>
-        public void ReadXml(XPathNavigator navigator)
+        public override void ReadXml(XPathNavigator navigator)
         {
             string s;
             XPathNavigator node;

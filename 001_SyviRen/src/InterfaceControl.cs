@@ -410,6 +410,8 @@ namespace SyviRen
             toolStripButtonMoveDown.Image = Resources.Down.ToBitmap();
             toolStripButtonNewAnalogChannel.Image = Resources.NewAnalogChannel.ToBitmap();
             toolStripButtonNewOutput.Image = Resources.NewOutput.ToBitmap();
+            // Mono gives a ToolStripTextBox no width of its own; this keeps the designed width.
+            toolStripTextBoxIName.TextBox.MinimumSize = new System.Drawing.Size(100, 0);
 
 
             // A disabled combo box still shows the type that UpdateControls selects from the XML.

@@ -177,6 +177,7 @@ namespace SyviRen
         public MainForm()
         {
             InitializeComponent();
+            configSetControl.EditMacro = editMacro;
             NewDocument();
             FindBoards();
         }
@@ -219,6 +220,17 @@ namespace SyviRen
             configSetControl.Navigator = document.CreateNavigator().SelectSingleNode("ArcazeConfig");
             configSetControl.ReDraw();
             Text = "SyviRen - " + (fileName == null ? "Neu" : Path.GetFileName(fileName));
+        }
+
+        /// <summary>
+        /// The EditMacro callback: the macro editor, which writes into the macro on OK.
+        /// </summary>
+        private void editMacro(XPathNavigator macro)
+        {
+            using (MacroEditor editor = new MacroEditor(macro))
+            {
+                editor.ShowDialog(this);
+            }
         }
 
         /// <summary>

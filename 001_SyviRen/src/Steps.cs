@@ -138,7 +138,7 @@ namespace SyviRen
 
         public override string ToString()
         {
-            return "EncoderMove(Axis: " + xmlKeyWords.MouseButtons.ToString(Axis + 3) + ", Stepsize: " + StepSize + ")";
+            return "EncoderMove(Axis: " + xmlKeyWords.MouseAxes.ToString(Axis) + ", Stepsize: " + StepSize + ")";
         }
 
         public override void WriteXml(XPathNavigator navigator)

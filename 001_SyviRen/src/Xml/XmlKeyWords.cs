@@ -15,6 +15,8 @@ namespace SyviRen.Xml
         /// Mouse buttons, then the axes: axis n is entry n + 3.
         /// </summary>
         public BiDictionary MouseButtons = new BiDictionary();
+        public BiDictionary MouseAxes = new BiDictionary();
+        public BiDictionary GamepadButtons = new BiDictionary();
         /// <summary>
         /// Keys by their USB HID usage ID.
         /// </summary>
@@ -33,12 +35,17 @@ namespace SyviRen.Xml
             add(InterfaceType, "Keyboard", "Digital Gamepad", "Analog Gamepad", "Mouse");
             add(MacroType, "Button", "RotaryWheel", "Analog Input", "Output");
             add(MouseButtons, "Left", "Right", "Middle", "X-Axis", "Y-Axis", "Wheel");
+            add(MouseAxes, "X-Axis", "Y-Axis", "Wheel");
             add(AnalogAxes, "X", "Y", "Z", "Rx", "Ry", "Rz");
             add(AnalogInputs, "0", "1", "2", "3", "4", "5");
             add(Events, "Repeat", "RisingEdge", "FallingEdge", "Endless");
             for (int i = 0; i < 40; i++)
             {
                 Pins.Add(pin(i), i);
+            }
+            for (int i = 1; i <= 32; i++)
+            {
+                GamepadButtons.Add(i.ToString(), i);
             }
             for (int i = 0; i < 20; i++)
             {
