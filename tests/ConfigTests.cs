@@ -55,8 +55,9 @@ namespace Tests
             Gui.Click(config, "toolStripButtonNewInterface");
             InterfaceControl mouse = selectedInterface();
             ((ToolStripComboBox)Gui.Item(mouse, "toolStripComboBoxIType")).SelectedIndex = 3;
+            // The name is taken when the box is left (Validated).
             Gui.Item(mouse, "toolStripTextBoxIName").Text = "Maus";
-            mouse.Navigator.SelectSingleNode("Header/Name").SetValue("Maus");
+            typeof(InterfaceControl).GetMethod("INameChanged", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(mouse, new object[] { null, System.EventArgs.Empty });
             Gui.Click(mouse, "toolStripButtonNewButton");
             Gui.Click(mouse, "toolStripNewRotaryWheel");
             Gui.Click(Gui.All<InterfaceControl>(config).First(), "toolStripButtonNewOutput");
@@ -99,6 +100,10 @@ namespace Tests
             Assert.True(Gui.Item(control, "toolStripButtonNewAnalogChannel").Enabled);
             Assert.False(Gui.Item(control, "toolStripNewRotaryWheel").Enabled);
             Assert.False(Gui.Item(control, "toolStripButtonNewOutput").Enabled);
+
+            Gui.Click(form, "toolStripButtonDeleteInterface");
+            Gui.Click(form, "toolStripButtonDeleteInterface");
+            Assert.Single(form.Document.SelectNodes("//Interface"));
         }
 
         [Fact]
