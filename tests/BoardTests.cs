@@ -21,7 +21,7 @@ namespace Tests
             SyviRen.Usb.UsbHid.Root = standIn.Root;
             form = new MainForm();
             form.Show();
-            form.SelectBoard(0);
+            ((ToolStripComboBox)Gui.Item(form, "boardComboBox")).SelectedIndex = 0;
             Gui.Click(form, "usbDebugMenuItem");
             debug = (UsbDebugWnd)form.OwnedForms.Single();
         }
@@ -56,7 +56,10 @@ namespace Tests
         {
             ToolStripComboBox boards = (ToolStripComboBox)Gui.Item(form, "boardComboBox");
             Assert.Equal(new[] { "0000123  V5.21  Stand-in board 1", "0000456  V3.10  Stand-in board 2" }, boards.Items.Cast<string>());
-            Assert.True(form.Arcaze.Info.Connected);
+            enter("textBoxWriteAddr", "0");
+            enter("textBoxString", "x");
+            press("buttonWriteRam");
+            Assert.Equal((byte)'x', standIn.Boards[0].Ram[0]);
         }
 
         [Fact]

@@ -21,6 +21,11 @@ namespace Tests
             Application.Idle += cancelEditors;
         }
 
+        private XPathNavigator document()
+        {
+            return Gui.First<ConfigSetControl>(form).Navigator;
+        }
+
         public void Dispose()
         {
             Application.Idle -= cancelEditors;
@@ -82,7 +87,7 @@ namespace Tests
         {
             for (int i = 0; i < 11; i++)
                 Gui.Click(form, "newConfigMenuItem");
-            Assert.Equal(10, form.Document.SelectNodes("ArcazeConfig/Config").Count);
+            Assert.Equal(10, document().Select("Config").Count);
         }
 
         [Fact]
@@ -103,7 +108,7 @@ namespace Tests
 
             Gui.Click(form, "toolStripButtonDeleteInterface");
             Gui.Click(form, "toolStripButtonDeleteInterface");
-            Assert.Single(form.Document.SelectNodes("//Interface"));
+            Assert.Equal(1, document().Select("//Interface").Count);
         }
 
         [Fact]

@@ -1,6 +1,7 @@
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
+using System.Xml.XPath;
 using SyviRen;
 using SyviRen.Usb;
 using Xunit;
@@ -17,6 +18,11 @@ namespace Tests
             form = new MainForm();
             form.Show();
             Gui.Click(form, "newConfigMenuItem");
+        }
+
+        private XPathNavigator document()
+        {
+            return Gui.First<ConfigSetControl>(form).Navigator;
         }
 
         public void Dispose()
@@ -45,7 +51,7 @@ namespace Tests
             Application.DoEvents();
             Gui.Click(keyboard(), "toolStripButtonNewButton");
             Assert.Equal(new[] { "A01|FallingEdge|1|1|Zwei Tasten|[A][Enter]" }, Gui.Rows(Gui.First<ListView>(keyboard())));
-            Assert.Equal(2, form.Document.SelectNodes("//Step[Command='Key']").Count);
+            Assert.Equal(2, document().Select("//Step[Command='Key']").Count);
         }
 
         [Fact]
@@ -54,7 +60,7 @@ namespace Tests
             Gui.Answer<MacroEditor>(editor => Gui.Press(editor, "buttonCancel"));
             Application.DoEvents();
             Gui.Click(keyboard(), "toolStripButtonNewOutput");
-            string before = form.Document.OuterXml;
+            string before = document().OuterXml;
             Gui.First<ListView>(keyboard()).Items[0].Selected = true;
             Gui.Answer<MacroEditor>(editor =>
             {
@@ -64,7 +70,7 @@ namespace Tests
             });
             Application.DoEvents();
             Gui.Click(keyboard(), "editToolStripMenuItem");
-            Assert.Equal(before, form.Document.OuterXml);
+            Assert.Equal(before, document().OuterXml);
         }
 
         private static MacroEditor editor(string interfaceType, string macroType)

@@ -179,17 +179,7 @@ namespace SyviRen
             InitializeComponent();
             configSetControl.EditMacro = editMacro;
             NewDocument();
-            FindBoards();
-        }
-
-        internal ArcazeXmlDocument Document
-        {
-            get { return document; }
-        }
-
-        internal ArcazeHid Arcaze
-        {
-            get { return arcazeHid; }
+            findBoards();
         }
 
         internal void NewDocument()
@@ -236,7 +226,7 @@ namespace SyviRen
         /// <summary>
         /// Lists the boards that are plugged in, each with serial, firmware version and name.
         /// </summary>
-        internal void FindBoards()
+        private void findBoards()
         {
             List<DeviceInfo> foundArcaze = new List<DeviceInfo>();
             arcazeHid.Find(foundArcaze);
@@ -247,14 +237,6 @@ namespace SyviRen
                 String firmware = device.DeviceAttributes.VersionNumber.ToString("X3");
                 boardComboBox.Items.Add(device.Serial + "  V" + firmware.Substring(0, 1) + "." + firmware.Substring(1, 2) + "  " + device.DeviceName);
             }
-        }
-
-        /// <summary>
-        /// Connects the board at the given index of the board list.
-        /// </summary>
-        internal void SelectBoard(int index)
-        {
-            boardComboBox.SelectedIndex = index;
         }
 
         private void boardComboBox_SelectedIndexChanged(object sender, EventArgs e)
@@ -320,7 +302,7 @@ namespace SyviRen
 
         private void findBoardsMenuItem_Click(object sender, EventArgs e)
         {
-            FindBoards();
+            findBoards();
         }
 
         /// <summary>
