@@ -64,8 +64,10 @@ namespace Tests
         public void ErrorsArePrintedUnlessEchoIsOff()
         {
             Assert.Contains("connect failed", run("-connect", "9999999"));
-            Assert.Contains("Format Exception", run("-connect", "0000123", "-portset", "A", "0xZZ"));
-            Assert.Equal(0, standIn.Boards[0].Output[0]);
+            // A value that does not parse is reported and sends nothing.
+            Assert.Contains("Format Exception", run("-connect", "0000123", "-portset", "B", "5", "-portset", "B", "0xZZ"));
+            Assert.Equal(5, standIn.Boards[0].Output[1]);
+            Assert.Contains("Format Exception", run("-connect", "0000123", "-setconfig", "x"));
             Assert.Contains("Index out of range", run("-connect", "0000123", "-pinon", "A"));
             Assert.Equal("", run("-echooff", "-connect", "9999999", "-portread", "A", "dec"));
         }

@@ -1,7 +1,9 @@
 using System;
 using System.ComponentModel;
 using System.IO;
+using System.Linq;
 using System.Reflection;
+using System.Windows.Forms;
 using SyviRen;
 using SyviRen.Usb;
 using Xunit;
@@ -81,6 +83,32 @@ namespace Tests
             Assert.Equal("SectorRangeError", failing.ErrorMessage);
             Assert.Equal(FirmWareUpdater.Messages.Success, updater(firmwareFile, board, false).Start(false));
             board.Disconnect();
+        }
+
+        [Fact]
+        public void TheDialogReportsAnUnreadableFirmwareFile()
+        {
+            string caption = null;
+            using (FirmwareUpdaterDlg dialog = new FirmwareUpdaterDlg(Path.GetTempFileName(), new BootloaderHid(IntPtr.Zero), null, false))
+            using (Timer timer = new Timer { Interval = 100 })
+            {
+                // The message box runs its own loop; the timer reads and closes it there.
+                timer.Tick += (sender, e) =>
+                {
+                    Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
+                    if (box != null)
+                    {
+                        caption = box.Text;
+                        box.Close();
+                    }
+                };
+                timer.Start();
+                dialog.Show();
+                Gui.Press(dialog, "buttonStart");
+                while (!dialog.Controls.Find("buttonStart", true)[0].Enabled)
+                    Application.DoEvents();
+            }
+            Assert.Equal("Failed", caption);
         }
     }
 }

@@ -126,6 +126,11 @@ namespace SyviRen
             progressBar.Value   = 0;
             buttonStart.Enabled = true;
             buttonCancel.Enabled = true;
+            // DoWork catches only a missing file; any other error of the updater ends up here.
+            if (e.Error != null)
+            {
+                MessageBox.Show("Update fehlgeschlagen: " + e.Error.Message, "Failed", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
         }
         
         #region eventhandlers

@@ -459,7 +459,11 @@ namespace SyviRen
             // commands are enabled or disabled.
             toolStripComboBoxIType.SelectedIndex = iType;
 
-            // add small images to the list
+            // add small images to the list; the list of the last update is released first
+            if (listView.SmallImageList != null)
+            {
+                listView.SmallImageList.Dispose();
+            }
             listView.SmallImageList = new ImageList();
             // The position in this list is the image index that MacroType.ToInt returns for a
             // macro type. Reordering these lines changes which icon each row shows.

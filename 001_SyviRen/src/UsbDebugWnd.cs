@@ -46,9 +46,9 @@ namespace SyviRen
             {
                 int addr = int.Parse(textBoxWriteAddr.Text, NumberStyles.HexNumber);
                 BufferList writeBuf = new BufferList();
-                // The text is packed into a buffer limited to 60.
+                // The text is packed into a buffer limited to 60, all of which is sent.
                 writeBuf.AddString(textBoxString.Text, 60);
-                arcaze.Command.CmdWriteRam(addr, 0, 50, writeBuf.DataList);
+                arcaze.Command.CmdWriteRam(addr, 0, 60, writeBuf.DataList);
             }
         }
 

@@ -160,7 +160,7 @@ namespace ArcazeCon
             }
             catch (FormatException)
             {
-
+                writeLine("Format Exception");
             }
         }
 
@@ -181,6 +181,7 @@ namespace ArcazeCon
             }
             catch (FormatException)
             {
+                writeLine("Format Exception");
             }
         }
 
@@ -199,6 +200,7 @@ namespace ArcazeCon
             }
             catch (FormatException)
             {
+                writeLine("Format Exception");
             }
         }
 
@@ -220,6 +222,7 @@ namespace ArcazeCon
             }
             catch (FormatException)
             {
+                writeLine("Format Exception");
             }
         }
 
@@ -229,10 +232,17 @@ namespace ArcazeCon
         /// <param name="config">0..</param>
         private void cmdSetConfig(String config)
         {
-            // This value is plain decimal. The 0x, 0d and 0b prefixes accepted by toInt do not
-            // apply here.
-            int iconfig = int.Parse(config, NumberStyles.Integer);
-            arcazeHid.Command.CmdSetConfig(iconfig);
+            try
+            {
+                // This value is plain decimal. The 0x, 0d and 0b prefixes accepted by toInt do not
+                // apply here.
+                int iconfig = int.Parse(config, NumberStyles.Integer);
+                arcazeHid.Command.CmdSetConfig(iconfig);
+            }
+            catch (FormatException)
+            {
+                writeLine("Format Exception");
+            }
         }
 
         /// <summary>
@@ -246,8 +256,11 @@ namespace ArcazeCon
         {
             int nport = portToInt(port);
             // Each set bit stands for one pin. For example, 0x3 selects pins 1 and 2.
-            int nvalue = toInt(value);
-            arcazeHid.Command.CmdSetPortDirection(nport, nvalue);
+            int? nvalue = toInt(value);
+            if (nvalue.HasValue)
+            {
+                arcazeHid.Command.CmdSetPortDirection(nport, nvalue.Value);
+            }
         }
  
         /// <summary>
@@ -260,10 +273,13 @@ namespace ArcazeCon
         private void cmdPortOn(String port, String value)
         {
             int nport = portToInt(port);
-            int nvalue = toInt(value);
+            int? nvalue = toInt(value);
             // With PortOn, only the bits that are 1 in nvalue are switched on. Pins whose bits are
             // 0 keep their state.
-            arcazeHid.Command.CmdSetPort(nport, nvalue, PortAction.PortOn);
+            if (nvalue.HasValue)
+            {
+                arcazeHid.Command.CmdSetPort(nport, nvalue.Value, PortAction.PortOn);
+            }
         }
 
         /// <summary>
@@ -276,10 +292,13 @@ namespace ArcazeCon
         private void cmdPortOff(String port, String value)
         {
             int nport = portToInt(port);
-            int nvalue = toInt(value);
+            int? nvalue = toInt(value);
             // With PortOff, the bits that are 1 switch their pins off. Pins whose bits are 0 are
             // left unchanged.
-            arcazeHid.Command.CmdSetPort(nport, nvalue, PortAction.PortOff);
+            if (nvalue.HasValue)
+            {
+                arcazeHid.Command.CmdSetPort(nport, nvalue.Value, PortAction.PortOff);
+            }
         }
 
         /// <summary>
@@ -290,10 +309,13 @@ namespace ArcazeCon
         private void cmdPortSet(String port, String value)
         {
             int nport = portToInt(port);
-            int nvalue = toInt(value);
+            int? nvalue = toInt(value);
             // With PortSet, the whole port takes the given pattern. Bits that are 0 switch their
             // pins off.
-            arcazeHid.Command.CmdSetPort(nport, nvalue, PortAction.PortSet);
+            if (nvalue.HasValue)
+            {
+                arcazeHid.Command.CmdSetPort(nport, nvalue.Value, PortAction.PortSet);
+            }
         }
 
         /// <summary>
@@ -323,6 +345,7 @@ namespace ArcazeCon
             }
             catch (FormatException)
             {
+                writeLine("Format Exception");
             }
         }
 
@@ -395,8 +418,8 @@ namespace ArcazeCon
         /// Umwandlung eines Strings mit 'dec', 'hex' oder 'bin' prefix in den entsprechenden Integerwert
         /// </summary>
         /// <param name="str">Strig mit 'dec', 'hex' oder 'bin' prefix</param>
-        /// <returns>Integerwert</returns>
-        private int toInt(String str)
+        /// <returns>Integerwert, bei Fehleingabe null</returns>
+        private int? toInt(String str)
         {
             int value = 0;
             int ibin;
@@ -446,10 +469,9 @@ namespace ArcazeCon
             }
             catch (FormatException)
             {
-                // On a parse error the caller still receives 0, so the port command is sent with
-                // value 0.
+                // On a parse error the caller receives null and sends no port command.
                 writeLine("Format Exception");
-                value = 0;
+                return null;
             }
             return value;
         }
