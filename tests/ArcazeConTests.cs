@@ -68,6 +68,9 @@ namespace Tests
             Assert.Contains("Format Exception", run("-connect", "0000123", "-portset", "B", "5", "-portset", "B", "0xZZ"));
             Assert.Equal(5, standIn.Boards[0].Output[1]);
             Assert.Contains("Format Exception", run("-connect", "0000123", "-setconfig", "x"));
+            // A number too large for an int is a parse error too, not a crash.
+            Assert.Contains("Format Exception", run("-connect", "0000123", "-portset", "B", "4294967295"));
+            Assert.Equal(5, standIn.Boards[0].Output[1]);
             Assert.Contains("Index out of range", run("-connect", "0000123", "-pinon", "A"));
             Assert.Equal("", run("-echooff", "-connect", "9999999", "-portread", "A", "dec"));
         }

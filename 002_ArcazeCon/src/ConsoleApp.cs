@@ -158,7 +158,7 @@ namespace ArcazeCon
                     arcazeHid.Command.CmdSetPinDirection(nport, npin, 1);
                 }
             }
-            catch (FormatException)
+            catch (Exception e) when (e is FormatException || e is OverflowException)
             {
                 writeLine("Format Exception");
             }
@@ -179,7 +179,7 @@ namespace ArcazeCon
                 int ipin = int.Parse(pin, NumberStyles.Integer) - 1;
                 arcazeHid.Command.CmdSetPin(portident, ipin, 1);
             }
-            catch (FormatException)
+            catch (Exception e) when (e is FormatException || e is OverflowException)
             {
                 writeLine("Format Exception");
             }
@@ -198,7 +198,7 @@ namespace ArcazeCon
                 int npin = int.Parse(pin, NumberStyles.Integer) - 1;
                 arcazeHid.Command.CmdSetPin(nport, npin, 0);
             }
-            catch (FormatException)
+            catch (Exception e) when (e is FormatException || e is OverflowException)
             {
                 writeLine("Format Exception");
             }
@@ -220,7 +220,7 @@ namespace ArcazeCon
                 int nvalue = int.Parse(value, NumberStyles.Integer);
                 arcazeHid.Command.CmdSetPin(nport, npin, nvalue);
             }
-            catch (FormatException)
+            catch (Exception e) when (e is FormatException || e is OverflowException)
             {
                 writeLine("Format Exception");
             }
@@ -239,7 +239,7 @@ namespace ArcazeCon
                 int iconfig = int.Parse(config, NumberStyles.Integer);
                 arcazeHid.Command.CmdSetConfig(iconfig);
             }
-            catch (FormatException)
+            catch (Exception e) when (e is FormatException || e is OverflowException)
             {
                 writeLine("Format Exception");
             }
@@ -343,7 +343,7 @@ namespace ArcazeCon
                 // The mask for pin n is 1 << (n-1). For example, pin 3 tests bit value 4.
                 writeLine(((nrvalue & (1 << npin)) != 0) ? "1" : "0");
             }
-            catch (FormatException)
+            catch (Exception e) when (e is FormatException || e is OverflowException)
             {
                 writeLine("Format Exception");
             }
@@ -467,7 +467,7 @@ namespace ArcazeCon
                         }
                 }
             }
-            catch (FormatException)
+            catch (Exception e) when (e is FormatException || e is OverflowException)
             {
                 // On a parse error the caller receives null and sends no port command.
                 writeLine("Format Exception");
