@@ -135,7 +135,7 @@ namespace SyviRen
             this.listView.TabIndex = 3;
             this.listView.UseCompatibleStateImageBehavior = false;
             this.listView.View = View.Details;
-            this.listView.MouseDoubleClick += new MouseEventHandler(this.listView1_MouseDoubleClick);
+            this.listView.MouseDoubleClick += new MouseEventHandler(this.listView_MouseDoubleClick);
             this.listView.Leave += new EventHandler(this.OnLeave);
             this.listView.Enter += new EventHandler(this.OnEnter);
             // 
@@ -758,7 +758,7 @@ namespace SyviRen
             }
         }
 
-        private void listView1_MouseDoubleClick(object sender, MouseEventArgs e)
+        private void listView_MouseDoubleClick(object sender, MouseEventArgs e)
         {
             editSelectedMacro(sender, e);
         }

@@ -501,7 +501,7 @@ namespace SyviRen
             this.buttonReadADC.TabIndex = 1;
             this.buttonReadADC.Text = "Read Inputs";
             this.buttonReadADC.UseVisualStyleBackColor = true;
-            this.buttonReadADC.Click += new System.EventHandler(this.buttonReadADC_Click_1);
+            this.buttonReadADC.Click += new System.EventHandler(this.buttonReadADC_Click);
             // 
             // buttonPrintADC
             // 
@@ -511,7 +511,7 @@ namespace SyviRen
             this.buttonPrintADC.TabIndex = 0;
             this.buttonPrintADC.Text = "Print Inputs";
             this.buttonPrintADC.UseVisualStyleBackColor = true;
-            this.buttonPrintADC.Click += new System.EventHandler(this.buttonReadADC_Click);
+            this.buttonPrintADC.Click += new System.EventHandler(this.buttonPrintADC_Click);
             // 
             // tabPage5
             // 

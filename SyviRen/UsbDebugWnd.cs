@@ -159,12 +159,12 @@ namespace SyviRen
             arcaze.Command.CmdPrintInReports();
         }
 
-        private void buttonReadADC_Click(object sender, EventArgs e)
+        private void buttonPrintADC_Click(object sender, EventArgs e)
         {
             arcaze.Command.CmdPrintADC();
         }
 
-        private void buttonReadADC_Click_1(object sender, EventArgs e)
+        private void buttonReadADC_Click(object sender, EventArgs e)
         {
             // At least six values are expected, one per channel.
             int[] analogInputs = arcaze.Command.CmdReadADC();
