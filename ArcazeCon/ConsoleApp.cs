@@ -329,11 +329,10 @@ namespace ArcazeCon
         {
             try
             {
-                int nrvalue = 0;
                 int nport = portToInt(port);
                 int npin = int.Parse(pin, NumberStyles.Integer) - 1;
                 // The whole port is read, and a single bit is picked out afterwards.
-                nrvalue = arcazeHid.Command.CmdReadPort(nport);
+                int nrvalue = arcazeHid.Command.CmdReadPort(nport);
                 if (invertIn)
                 {
                     // XOR with 0xFFFFF flips exactly the low 20 bits, one per pin. For example,
@@ -358,9 +357,7 @@ namespace ArcazeCon
         /// <param name="format">dec, hex oder bin</param>
         private void cmdPortRead(String port, String format)
         {
-            int nrvalue = 0;
-            portToInt(port);
-            nrvalue = arcazeHid.Command.CmdReadPort(portToInt(port));
+            int nrvalue = arcazeHid.Command.CmdReadPort(portToInt(port));
             if (invertIn)
             {
                 // The same 20-bit inversion as in cmdPinRead is applied, so both read commands
@@ -481,10 +478,8 @@ namespace ArcazeCon
         /// </summary>
         private void cmdAdc()
         {
-            int[] adcarr = new int[6];
-            // The array returned by the board replaces the one allocated above. Its length decides
-            // how many values are printed.
-            adcarr = arcazeHid.Command.CmdReadADC();
+            // The length of the array returned by the board decides how many values are printed.
+            int[] adcarr = arcazeHid.Command.CmdReadADC();
             String txt = "";
             for (int i = 0; i < adcarr.Count(); i++)
             {

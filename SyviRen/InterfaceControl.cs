@@ -501,9 +501,8 @@ namespace SyviRen
                 string functions = "";
                 while (stepNodes.MoveNext())
                 {
-                    string command = "";
                     stepNode = stepNodes.Current;
-                    command = stepNode.SelectSingleNode("Command").Value;
+                    string command = stepNode.SelectSingleNode("Command").Value;
                     if (command == "Key")
                     {
                         KeyCode step = new KeyCode();

@@ -39,7 +39,7 @@ namespace SyviRen
         /// </summary>
         public static byte[] ToByteArray(String str)
         {
-            byte[] arr = new byte[str.Length]; ;
+            byte[] arr = new byte[str.Length];
             
             for (int i = 0; i < str.Length; i++)
             {

@@ -33,7 +33,6 @@ namespace SyviRen
                 // The address is read as hex without a "0x" prefix, so "10" means 16. Non-hex text
                 // makes int.Parse throw.
                 int addr = int.Parse(textBoxAddr.Text, NumberStyles.HexNumber);
-                int numBytes = int.Parse(textBoxAddr.Text, NumberStyles.HexNumber);
                 ram.WriteList(addr, arcaze.Command.CmdReadRam(addr), 0);
                 listBox1.Items.Clear();
                 ram.WriteToListBox(listBox1, 0, 0x10, 32);
@@ -60,7 +59,7 @@ namespace SyviRen
             // easy to spot in a readback.
             for (int i = 0; i < 4096 * 3 / 2; i++)
             {
-                int temp = (i) * 2;
+                int temp = i * 2;
                 writeBuf.Add((byte)((temp >> 8) & 0xff));
                 writeBuf.Add((byte)((temp >> 0) & 0xff));
             }
@@ -95,8 +94,7 @@ namespace SyviRen
 
         private void buttonGetConfigSize_Click(object sender, EventArgs e)
         {
-            int size = 0;
-            size = arcaze.Command.GetConfigSize();
+            int size = arcaze.Command.GetConfigSize();
             textBoxConfigSize.Text = size.ToString();
         }
 
