@@ -45,9 +45,9 @@ namespace SyviRen
             {
                 int addr = int.Parse(textBoxWriteAddr.Text, NumberStyles.HexNumber);
                 BufferList writeBuf = new BufferList();
-                // The text is packed into a buffer limited to 60, all of which is sent.
-                writeBuf.AddString(textBoxString.Text, 60);
-                arcaze.Command.CmdWriteRam(addr, 0, 60, writeBuf.DataList);
+                // The text is packed into one report's data bytes, all of which are sent.
+                writeBuf.AddString(textBoxString.Text, ArcazeCommand.ChunkSize);
+                arcaze.Command.CmdWriteRam(addr, 0, ArcazeCommand.ChunkSize, writeBuf.DataList);
             }
         }
 
